@@ -22,6 +22,7 @@ public class GameOverUI : BaseUI
     //Restart Button On Game Over UI
     public void RestartGame()
     {
+        Replay();
     }
 
     #endregion

@@ -82,7 +82,7 @@ public class GameStatePanel : MonoBehaviour
 
     public void openStore()
     {
-
+        FindObjectOfType<UIManager>().storeUI.SetActive(true);
     }
 
     public void showRewardPOP()

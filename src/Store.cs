@@ -42,5 +42,7 @@ public class Store : MonoBehaviour
     //Purchase Currency Pack By IAP
     public void CurrencyPack(string val)
     {
+        if (IntegrationManager.Instance != null)
+            IntegrationManager.Instance.Purchase_Consumable(val);
     }
 }

@@ -97,9 +97,14 @@ public class UIManager : MonoBehaviour {
 	
 	void Update(){
 		
-
-		
-		
+		if(istasktimerStart){
+			localtasktimer -= Time.deltaTime;
+			eachTaskTimer_txt.text = ""+(int)localtasktimer;
+			if(localtasktimer <= 0){
+				istasktimerStart = false;
+				taskTimerPanel.SetActive(false);
+			}
+		}
 	}
 
 	
@@ -155,11 +160,10 @@ public class UIManager : MonoBehaviour {
 	
 	public void SkipToContinueClick(){
 		
-		// Needs more than 10, so a balance of exactly 10 cannot skip. The -10 passed here is the
-		// value ConsumeTotalCash receives for the fee.
-		if(istasktimerStart && Constants.GetTotalCash() > 10) {
+		// The fee is 10 gold, and a balance of exactly 10 pays it.
+		if(istasktimerStart && Constants.GetTotalCash() >= 10) {
 			localtasktimer =0;
-			Constants.ConsumeTotalCash(-10);
+			Constants.ConsumeTotalCash(10);
 		}
 		else
 		{
@@ -170,6 +174,7 @@ public class UIManager : MonoBehaviour {
 	public void UIGameTotalTask(){
 
 		counterOfTaskDone++;
+		CurrentTaskMsg(TaskDescriptionList2[counterOfTaskDone]);
 
 	}
 
@@ -237,9 +242,8 @@ public class UIManager : MonoBehaviour {
 			soundController.GameOverSound();
 		}
 
-		// The stored flag is 0 while the static is set true; Start only acts when the stored value
-		// is 0.
-		PlayerPrefs.SetInt("isPlayerDieOnce",0);
+		// Stored as 1 so a replayed level keeps the death until the main menu clears it.
+		PlayerPrefs.SetInt("isPlayerDieOnce",1);
 
 		isPlayerDieOnce = true;
 
@@ -279,6 +283,7 @@ public class UIManager : MonoBehaviour {
 	public void GamePause(){
 
 		MainCamStatus(false);//unable main cam 
+		Time.timeScale = 0;
 
 		if(soundController != null){
 			soundController.ButtonSoundPlay();

@@ -215,11 +215,10 @@ public class VehicleSelection : MonoBehaviour {
 			soundController.ButtonSoundPlay();
 		}
 		int val = 0;
-		// With unlimited energy the threshold rises to 10 and nothing is spent, so at 10 or less
-		// the player is still blocked. Otherwise each run costs 1, e.g. 3 becomes 2, and 0 is
-		// refused.
+		// With unlimited energy the threshold drops below any energy, so the player always goes on
+		// and nothing is spent. Otherwise each run costs 1, e.g. 3 becomes 2, and 0 is refused.
 		if(PlayerPrefs.GetInt("UnlimitedEnergy") == 1){
-			val = 10;
+			val = -1;
 		}
 		if(PlayerPrefs.GetFloat("Energy") > val ){
 			
