@@ -48,7 +48,6 @@ public static class Scenes
         garage.vehicleMaterialList = Assets<Material>("Colour", 5);
         garage.vehicleList = Enumerable.Range(0, 5).Select(i => Car("Car" + i, turntable.transform, garage.vehicleMaterialList)).ToArray();
         garage.vehicleBodyList = garage.vehicleList.Select(car => car.GetComponent<Material_changer>().MateriaList[0].gameObject).ToArray();
-        garage.ColorList = Nodes("ColourButton", garage.transform, 5, typeof(Button));
         garage.continueBtn = Node("ContinueButton", garage.transform);
         garage.continueBtn.AddComponent<Button>();
         garage.loadingPanel = levels.gameObject;
@@ -58,6 +57,7 @@ public static class Scenes
         popUp.storePop = Store("GarageStore", garage.transform, false).gameObject;
         garage.purchasingPopUp = Fill(popUp).gameObject;
         Fill(garage, 5).MsgPopUp.SetActive(false);
+        foreach (GameObject colour in garage.ColorList) colour.AddComponent<Button>();
     }
 
     public static void GamePlay()

@@ -31,9 +31,9 @@ namespace UnityEngine
         {
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject copy = CopyTree(original, map);
-            foreach (object made in map.Values)
+            foreach (Behaviour made in map.Values.OfType<Behaviour>())
             {
-                for (Type type = made.GetType(); made is Behaviour && type != typeof(Component); type = type.BaseType)
+                for (Type type = made.GetType(); type != typeof(Behaviour); type = type.BaseType)
                 {
                     foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
