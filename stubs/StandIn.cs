@@ -85,7 +85,7 @@ namespace UnityEngine
         {
             if (pending >= 0) LoadPending();
             Time.deltaTime = seconds * Time.timeScale;
-            List<Behaviour> running = objects.SelectMany(go => go.components).OfType<Behaviour>().Where(b => b.running).ToList();
+            Behaviour[] running = Running();
             foreach (Behaviour b in running)
                 if (b.running && !b.started) { b.started = true; Send(b, "Start"); }
             foreach (Behaviour b in running)
@@ -107,6 +107,9 @@ namespace UnityEngine
             }
             Input.touch = null;
         }
+
+        /// <summary>The behaviours that are awake, enabled and on an active object.</summary>
+        static Behaviour[] Running() { return objects.SelectMany(go => go.components).OfType<Behaviour>().Where(b => b.running).ToArray(); }
 
         internal static void Request(int index)
         {
@@ -178,8 +181,7 @@ namespace UnityEngine
 
         internal static void Quit()
         {
-            foreach (Behaviour b in objects.SelectMany(go => go.components).OfType<Behaviour>().Where(b => b.running).ToArray())
-                Send(b, "OnApplicationQuit");
+            foreach (Behaviour b in Running()) Send(b, "OnApplicationQuit");
             quitRequested = true;
         }
     }
