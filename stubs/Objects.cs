@@ -31,6 +31,7 @@ namespace UnityEngine
         {
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject copy = CopyTree(original, map);
+            object Remap(object value) { return value != null && map.TryGetValue(value, out object found) ? found : value; }
             foreach (Behaviour made in map.Values.OfType<Behaviour>())
             {
                 for (Type type = made.GetType(); type != typeof(Behaviour); type = type.BaseType)
@@ -41,12 +42,11 @@ namespace UnityEngine
                         if (value is Object[] array)
                         {
                             var remapped = (Object[])array.Clone();
-                            for (int i = 0; i < remapped.Length; i++)
-                                if (remapped[i] is object o && map.TryGetValue(o, out object found)) remapped[i] = (Object)found;
+                            for (int i = 0; i < remapped.Length; i++) remapped[i] = (Object)Remap(remapped[i]);
                             field.SetValue(made, remapped);
                         }
-                        else if (value is Object && map.TryGetValue(value, out object found))
-                            field.SetValue(made, found);
+                        else if (value is Object)
+                            field.SetValue(made, Remap(value));
                     }
                 }
             }
