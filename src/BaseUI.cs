@@ -11,7 +11,7 @@ public class BaseUI : MonoBehaviour
     }
 
     // Use this for initialization
-    private void Start()
+    protected virtual void Start()
     {
         soundController = FindObjectOfType<SoundController>();
         uiManager = FindObjectOfType<UIManager>();

@@ -8,8 +8,9 @@ public class GameOverUI : BaseUI
     #region Public methods
 
     // Use this for initialization
-    private void Start()
+    protected override void Start()
     {
+        base.Start();
 
 
     }

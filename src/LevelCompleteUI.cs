@@ -31,8 +31,9 @@ public class LevelCompleteUI : BaseUI
     }
 
     // Use this for initialization
-    private void Start()
+    protected override void Start()
     {
+        base.Start();
         // A star is granted only when the player never died in this attempt.
         if (!UIManager.isPlayerDieOnce)
             UIController.LevelStar = UIController.LevelStar + 1;
