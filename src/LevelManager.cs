@@ -21,7 +21,7 @@ public class LevelManager : MonoBehaviour
     public string[] LevelObj;
     string story;
     public Text LevelObjtxt;
-    SoundController sC;
+    SoundController soundController;
 
     int MissionMode;
     int selectedLevelNo;
@@ -59,8 +59,8 @@ public class LevelManager : MonoBehaviour
         Player.transform.position = PlayerPos[selectedLevelNo - 1].transform.position;
         Player.transform.rotation = PlayerPos[selectedLevelNo - 1].transform.rotation;
 
-        sC = FindObjectOfType<SoundController>();
-        sC.StopMusicCheck1();
+        soundController = FindObjectOfType<SoundController>();
+        soundController.StopMusicCheck();
 
         story = LevelObj[selectedLevelNo - 1];
 
@@ -79,15 +79,15 @@ public class LevelManager : MonoBehaviour
         if (_CurrentLevelTime > 0)
             _CurrentLevelTime -= Time.deltaTime;
 
-        // The cast truncates to whole seconds despite the variable name, e.g. 12.7 shows as 12.
-        int minutes = (int)_CurrentLevelTime;
-        timerText.text = string.Empty + minutes;
+        // The cast truncates to whole seconds, e.g. 12.7 shows as 12.
+        int seconds = (int)_CurrentLevelTime;
+        timerText.text = string.Empty + seconds;
 
             // gameOver makes the game-over screen and sound fire only once when time runs out.
             if (_CurrentLevelTime <= 0 && !gameOver)
             {
                 (FindObjectOfType<UIManager>()).GameOver();
-                sC.GameOverSound();
+                soundController.GameOverSound();
                 _CurrentLevelTime = 0;
                 gameOver = true;
             }
@@ -99,8 +99,8 @@ public class LevelManager : MonoBehaviour
         timeStart = true;
         ObjectivePanel.SetActive(false);
         GamePlayPanel.SetActive(true);
-        sC.ButtonSoundPlay();
-        sC.IngameMusicPlay();
+        soundController.ButtonSoundPlay();
+        soundController.IngameMusicPlay();
         // The enemy stays disabled until the objective is acknowledged, so it cannot act during
         // the intro text.
         TotalLevelList[selectedLevelNo - 1].gameObject.GetComponentInChildren<EnemyController>().enabled = true;
@@ -108,7 +108,7 @@ public class LevelManager : MonoBehaviour
 
     IEnumerator PlayText()
     {
-        sC.LevelObjectiveSound(selectedLevelNo - 1);
+        soundController.LevelObjectiveSound(selectedLevelNo - 1);
         LevelObjtxt.text = string.Empty;
 
         // Reveals the objective one character every 0.09 seconds, so a 40-character text takes
@@ -117,7 +117,7 @@ public class LevelManager : MonoBehaviour
         {
             print("im in foreach");
             LevelObjtxt.text += c;
-            sC.TypeWriterSound();
+            soundController.TypeWriterSound();
             yield return new WaitForSeconds(0.09f);
         }
         print("im out foreach");

@@ -15,7 +15,7 @@ public class LevelSelection : MonoBehaviour
     public Stars[] levelwiseStars;
     public GameObject[] levelList;
     public Sprite[] LevelImgList;
-    private int LocalCounter;
+    private int levelImgIndex;
     public GameObject[] totalObjectivesList;
 
     public GameObject LevelUIPanel;
@@ -127,19 +127,19 @@ public class LevelSelection : MonoBehaviour
         unlockedLevelNo = GetTotalUnlockLevels();
 
         DisableAllStars();
-        LocalCounter = 0;
+        levelImgIndex = 0;
 
         for (int i = 0; i < unlockedLevelNo; i++)
         {
             // Unlocked buttons cycle through sprites 0, 1, 2, 0, ...
-            levelList[i].GetComponent<Image>().sprite = LevelImgList[LocalCounter];
+            levelList[i].GetComponent<Image>().sprite = LevelImgList[levelImgIndex];
             levelList[i].GetComponent<Button>().interactable = true;
             levelList[i].GetComponent<Image>().SetNativeSize();
 
-            if (LocalCounter == 2)
-                LocalCounter = 0;
+            if (levelImgIndex == 2)
+                levelImgIndex = 0;
             else
-                LocalCounter++;
+                levelImgIndex++;
 
             starCounter = i + 1;
             // Stored stars for level i+1 decide how many star icons light up.

@@ -36,14 +36,8 @@ public class SoundController : MonoBehaviour
         }
     }
 
-    //Music switched off in Options
+    //Music switched off in Options, or a level starting before its objective voice
     public void StopMusicCheck()
-    {
-        musicSource.Stop();
-    }
-
-    //A level starting, before its objective voice
-    public void StopMusicCheck1()
     {
         musicSource.Stop();
     }

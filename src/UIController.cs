@@ -122,9 +122,9 @@ public class UIController : MonoBehaviour {
 	}
 
 
-	void PopUpShow(GameObject freeCash){
+	void PopUpShow(GameObject popUp){
 		
-		PopUpObj = Instantiate (freeCash) as GameObject;
+		PopUpObj = Instantiate (popUp) as GameObject;
 		// Passing false keeps the prefab's local layout instead of its world position under the
 		// canvas.
 		PopUpObj.gameObject.transform.SetParent(gameObject.transform,false);

@@ -42,11 +42,10 @@ public class VehicleSelection : MonoBehaviour {
 	{
 		InvokeRepeating("HideBanner",1f,3f);
 		EnergyMsg.text="You Don't have enough energy to play \n watch video to get energy";
-		// This local hides the ColorCounter field, so the saved colour only tints the body and
-		// leaves the purchase index unchanged.
-		int ColorCounter = PlayerPrefs.GetInt("SelectedVehicleColor",0);
+		// The saved colour only tints the body and leaves the purchase index ColorCounter unchanged.
+		int savedColor = PlayerPrefs.GetInt("SelectedVehicleColor",0);
 		
-		vehicleBodyList[Counter].GetComponent<MeshRenderer>().material=vehicleMaterialList[ColorCounter];
+		vehicleBodyList[Counter].GetComponent<MeshRenderer>().material=vehicleMaterialList[savedColor];
 	}
 
 	void OnDisable()
