@@ -7,14 +7,14 @@ public static class Constants
     {
         // Stored 0 means on, so a fresh install with no key has sound enabled; callers must store
         // 0 for on and non-zero for off.
-        return PlayerPrefs.GetInt("sound", 0) == 0 ? true : false;
+        return PlayerPrefs.GetInt("sound", 0) == 0;
     }
 
     //Check If Music Is Enabled 
     public static bool isMusicOn()
     {
         // Same inverted convention as sound: 0, including a missing key, means music is on.
-        return PlayerPrefs.GetInt("music", 0) == 0 ? true : false;
+        return PlayerPrefs.GetInt("music", 0) == 0;
     }
 
 
@@ -30,8 +30,7 @@ public static class Constants
 
     public static int GetTotalCash()
     {
-        int val = PlayerPrefs.GetInt("TotalCash", 0);
-        return val;
+        return PlayerPrefs.GetInt("TotalCash", 0);
     }
 
     /// <summary>
@@ -39,15 +38,12 @@ public static class Constants
     /// </summary>
     public static void SetTotalCash(int newVal)
     {
-        int val = GetTotalCash();
-        int finalVal = val + newVal;
-        PlayerPrefs.SetInt("TotalCash", finalVal);
+        PlayerPrefs.SetInt("TotalCash", GetTotalCash() + newVal);
 
     }
     public static void ConsumeTotalCash(int consumeCash)
     {
-        int val = GetTotalCash();
-        int finalVal = val - (consumeCash);
+        int finalVal = GetTotalCash() - consumeCash;
         // Cash is clamped at 0, so spending more than the balance empties it instead of going
         // negative.
         finalVal = finalVal < 0 ? 0 : finalVal;
@@ -56,8 +52,7 @@ public static class Constants
 
     public static int GetTotalScore()
     {
-        int val = PlayerPrefs.GetInt("TotalScore", 0);
-        return val;
+        return PlayerPrefs.GetInt("TotalScore", 0);
     }
 
     /// <summary>
@@ -65,17 +60,14 @@ public static class Constants
     /// </summary>
     public static void SetTotalScore(int newVal)
     {
-        int val = GetTotalScore();
-        int finalVal = val + newVal;
-        PlayerPrefs.SetInt("TotalScore", finalVal);
+        PlayerPrefs.SetInt("TotalScore", GetTotalScore() + newVal);
 
     }
 
     public static string GetVehicleControl()
     {
         // Falls back to "tilt" when no control scheme has been saved.
-        string val = PlayerPrefs.GetString("VehicleControl", "tilt");
-        return val;
+        return PlayerPrefs.GetString("VehicleControl", "tilt");
     }
 
     public static void SetVehicleControl(string newVal)

@@ -92,7 +92,7 @@ public class GameStatePanel : MonoBehaviour
         luckyNo = UnityEngine.Random.Range(1, ref_inventorySprites.Length);
         Debug.Log("HELLO " + luckyNo);
         // luckyNo is 1-based, so sprite index is luckyNo-1.
-        ref_inventory.GetComponent<Image>().sprite = ref_inventorySprites[luckyNo - 1];
+        ref_inventory.sprite = ref_inventorySprites[luckyNo - 1];
         if (luckyNo == 1)
         {
             ref_bonusMsg.text = "You have been awarded with 100 Gold";

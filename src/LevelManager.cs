@@ -86,7 +86,7 @@ public class LevelManager : MonoBehaviour
             // gameOver makes the game-over screen and sound fire only once when time runs out.
             if (_CurrentLevelTime <= 0 && !gameOver)
             {
-                (FindObjectOfType<UIManager>()).GameOver();
+                FindObjectOfType<UIManager>().GameOver();
                 soundController.GameOverSound();
                 _CurrentLevelTime = 0;
                 gameOver = true;
@@ -103,7 +103,7 @@ public class LevelManager : MonoBehaviour
         soundController.IngameMusicPlay();
         // The enemy stays disabled until the objective is acknowledged, so it cannot act during
         // the intro text.
-        TotalLevelList[selectedLevelNo - 1].gameObject.GetComponentInChildren<EnemyController>().enabled = true;
+        TotalLevelList[selectedLevelNo - 1].GetComponentInChildren<EnemyController>().enabled = true;
     }
 
     IEnumerator PlayText()
@@ -113,7 +113,7 @@ public class LevelManager : MonoBehaviour
 
         // Reveals the objective one character every 0.09 seconds, so a 40-character text takes
         // about 3.6 seconds.
-        foreach (char c in story.ToCharArray())
+        foreach (char c in story)
         {
             print("im in foreach");
             LevelObjtxt.text += c;

@@ -61,8 +61,7 @@ public class LevelSelection : MonoBehaviour
     {
         // The number of unlocked levels in the current mission mode; 0 if the key was never
         // created.
-        int val = PlayerPrefs.GetInt("MissionMode_" + UIController.SelectedMissionMode);
-        return val;
+        return PlayerPrefs.GetInt("MissionMode_" + UIController.SelectedMissionMode);
     }
 
     public static void SetTotalUnlockLevels()
@@ -71,16 +70,13 @@ public class LevelSelection : MonoBehaviour
         // is below 10, so replays of earlier levels unlock nothing.
         if (UIController.SelectedLevel < 10 && UIController.SelectedLevel == GetTotalUnlockLevels())
         {
-            int val = GetTotalUnlockLevels();
-            val = val + 1;
-            PlayerPrefs.SetInt("MissionMode_" + UIController.SelectedMissionMode, val);
+            PlayerPrefs.SetInt("MissionMode_" + UIController.SelectedMissionMode, GetTotalUnlockLevels() + 1);
         }
     }
 
     public static int GetTotalStarsInEachLevel(int levelno)
     {
-        int val = PlayerPrefs.GetInt("MissionModeStars_" + UIController.SelectedMissionMode + "_" + levelno, 0);
-        return val;
+        return PlayerPrefs.GetInt("MissionModeStars_" + UIController.SelectedMissionMode + "_" + levelno, 0);
     }
 
     public static void SetTotalStarsInEachLevel(int newVal)
@@ -141,9 +137,8 @@ public class LevelSelection : MonoBehaviour
             else
                 levelImgIndex++;
 
-            starCounter = i + 1;
             // Stored stars for level i+1 decide how many star icons light up.
-            starCounter = GetTotalStarsInEachLevel(starCounter);
+            starCounter = GetTotalStarsInEachLevel(i + 1);
 
             for (int j = 0; j < starCounter; j++)
             {
@@ -167,9 +162,9 @@ public class LevelSelection : MonoBehaviour
     {
         soundController.ButtonSoundPlay();
         UIController objUIController = FindObjectOfType<UIController>();
-        GameObject obj = Instantiate(loadingObj) as GameObject;
+        GameObject obj = Instantiate(loadingObj);
         obj.GetComponent<Loading>().levelName("GamePlay");
-        obj.gameObject.transform.SetParent(objUIController.gameObject.transform, false);
+        obj.transform.SetParent(objUIController.gameObject.transform, false);
 
         if (IntegrationManager.Instance != null)
         {

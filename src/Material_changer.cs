@@ -11,7 +11,7 @@ public class Material_changer : MonoBehaviour
         for (int i = 0; i < MateriaList.Length; i++)
         {
             // All renderers get the same material; index must be within matList.
-            MateriaList[i].GetComponent<MeshRenderer>().material = matList[index];
+            MateriaList[i].material = matList[index];
         }
     }
 }

@@ -124,10 +124,10 @@ public class UIController : MonoBehaviour {
 
 	void PopUpShow(GameObject popUp){
 		
-		PopUpObj = Instantiate (popUp) as GameObject;
+		PopUpObj = Instantiate (popUp);
 		// Passing false keeps the prefab's local layout instead of its world position under the
 		// canvas.
-		PopUpObj.gameObject.transform.SetParent(gameObject.transform,false);
+		PopUpObj.transform.SetParent(gameObject.transform,false);
 
 	}
 

@@ -215,7 +215,7 @@ public class UIManager : MonoBehaviour {
 	}	
 	void InstantiatePopUp(GameObject obj){
 
-		GameObject popUpObj = Instantiate (obj) as GameObject;
+		GameObject popUpObj = Instantiate (obj);
 		popUpObj.transform.SetParent(gameObject.transform,false);
 	}
 	
@@ -307,11 +307,11 @@ public class UIManager : MonoBehaviour {
 	}
 	public void Rateus_No(){
 
-		Rate_us.gameObject.SetActive(false);
+		Rate_us.SetActive(false);
 	}
 	public void Rateus_Later(){
 
-		Rate_us.gameObject.SetActive(false);
+		Rate_us.SetActive(false);
 	}
 
 	public void MainCamStatus(bool val){

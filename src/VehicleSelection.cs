@@ -222,7 +222,7 @@ public class VehicleSelection : MonoBehaviour {
 		if(PlayerPrefs.GetFloat("Energy") > val ){
 			
 			if(PlayerPrefs.GetInt("UnlimitedEnergy") != 1){
-		        PlayerPrefs.SetFloat("Energy", (PlayerPrefs.GetFloat("Energy") - 1));
+		        PlayerPrefs.SetFloat("Energy", PlayerPrefs.GetFloat("Energy") - 1);
 			}
 			loadingPanel.SetActive(true);
 			vehicleSelection_UI.SetActive(false);
