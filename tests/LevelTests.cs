@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J13 to J22: the GamePlay scene's screens.</summary>
+/// <summary>The GamePlay scene's screens.</summary>
 public class LevelTests : SceneTest
 {
     [Theory]

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J1 to J12: the splash and the main menu with its garage, options, quit, store and popups.</summary>
+/// <summary>The splash and the main menu with its garage, options, quit, store and popups.</summary>
 public class MenuTests : SceneTest
 {
     [Fact]
