@@ -7,14 +7,6 @@ public class GameOverUI : BaseUI
 {
     #region Public methods
 
-    // Use this for initialization
-    protected override void Start()
-    {
-        base.Start();
-
-
-    }
-
     private void FixedUpdate()
     {
 
